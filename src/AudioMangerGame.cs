@@ -7,7 +7,7 @@ public class AudioMangerGame : MonoBehaviour
     bool startLevelSound;
 
     /// <summary>
-    /// This only sets the flag; nothing in this class clears it.
+    /// This only sets the flag; Update starts the sound once and clears it.
     /// </summary>
     public bool SetStartLevelSound
     {
@@ -24,10 +24,11 @@ public class AudioMangerGame : MonoBehaviour
 	// Update is called once per frame
 	void Update ()
     {
-		// While the flag is true, Play is called every frame, which restarts the clip each frame.
+		// Play once and clear the flag, so the clip plays through.
 		if(startLevelSound)
         {
             source.Play();
+            startLevelSound = false;
         }
 	}
 }
