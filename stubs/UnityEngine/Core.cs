@@ -126,7 +126,7 @@ namespace UnityEngine
         public Vector3 localPosition;
         public Quaternion localRotation = Quaternion.identity;
         public Vector3 localScale = new Vector3(1, 1, 1);
-        List<Transform> children = new List<Transform>();
+        readonly List<Transform> children = new List<Transform>();
 
         public Transform parent { get; private set; }
 
@@ -255,8 +255,10 @@ namespace UnityEngine
         // Calls a message by name, private or not, on a behaviour of an active object.
         internal static void Send(Component c, string message, object argument = null)
         {
+            if (!(c is MonoBehaviour) || !c.gameObject.activeInHierarchy)
+                return;
             MethodInfo m = c.GetType().GetMethod(message, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
-            if (c is MonoBehaviour && m != null && c.gameObject.activeInHierarchy)
+            if (m != null)
             {
                 try
                 {
