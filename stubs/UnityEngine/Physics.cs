@@ -14,7 +14,6 @@ namespace UnityEngine
     [Flags]
     public enum RigidbodyConstraints
     {
-        None = 0,
         FreezePosition = 14,
         FreezeRotationX = 16,
         FreezeRotationZ = 64
