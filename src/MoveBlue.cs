@@ -113,7 +113,9 @@ public class MoveBlue : MonoBehaviour
                     else
                         left_or_right = -1;
 
+                    isPulling = false;
                     anim.SetBool("isPush", true);
+                    anim.SetBool("isPull", false);
                     // Push turns by 18 degrees per second and pull by 22, in opposite directions.
                     degree = 18;
                 }
@@ -122,10 +124,15 @@ public class MoveBlue : MonoBehaviour
                     isPulling = true;
                     left_or_right = 1;
                     anim.SetBool("isPull", true);
+                    anim.SetBool("isPush", false);
                     degree = 22;
                 }
                 else
+                {
                     isPulling = false;
+                    anim.SetBool("isPush", false);
+                    anim.SetBool("isPull", false);
+                }
 
                 other.gameObject.GetComponent<ClockHandBehaviour>().Rotate(left_or_right, degree, this.gameObject.tag);
 

@@ -28,6 +28,10 @@ public class moveWASD : MonoBehaviour {
 
     private RaycastHit hitInfo;
 
+    // W and S as held at the last physics step; a release is found against these, since a
+    // key-up event lasts one frame, which may have no physics step.
+    private bool heldW, heldS;
+
 
     // Use this for initialization
     private void Start () {
@@ -55,11 +59,11 @@ public class moveWASD : MonoBehaviour {
             else
                 anim.SetBool("IsPushing", false);
             
-            rigidBody.velocity = transform.forward * speed;
+            rigidBody.velocity = transform.forward * speed + new Vector3(0, rigidBody.velocity.y, 0);
         }
 
         // When action is false, this resets the pushing animation on every call.
-        if (Input.GetKeyUp(KeyCode.W)||!action)
+        if ((heldW && !Input.GetKey(KeyCode.W))||!action)
         {
             anim.SetBool("IsPushing", false);
             action = false;
@@ -75,12 +79,13 @@ public class moveWASD : MonoBehaviour {
             else
                 anim.SetBool("IsGrabing", false);
             
-            rigidBody.velocity = -transform.forward * speed;
+            rigidBody.velocity = -transform.forward * speed + new Vector3(0, rigidBody.velocity.y, 0);
         }
 
-        if (Input.GetKeyUp(KeyCode.S) || !action)
+        if ((heldS && !Input.GetKey(KeyCode.S)) || !action)
         {
             anim.SetBool("IsGrabing", false);
+            isGrabed = false;
             action = false;
         }
 
@@ -101,8 +106,8 @@ public class moveWASD : MonoBehaviour {
     // Update is called once per frame
     void FixedUpdate () {
 
-        // Input is read here in FixedUpdate, so GetKeyUp and GetMouseButtonUp can miss frames
-        // between physics steps.
+        // Input is read here in FixedUpdate, so releases are found from what is held, not from
+        // key-up events, which a frame without a physics step would hide.
         float x = Input.GetAxis("Horizontal");
         float z = Input.GetAxis("Vertical");
 		
@@ -123,6 +128,9 @@ public class moveWASD : MonoBehaviour {
         SphereCast();
 
         moveClock();
+
+        heldW = Input.GetKey(KeyCode.W);
+        heldS = Input.GetKey(KeyCode.S);
     }
 
     void moveClock()
@@ -181,8 +189,8 @@ public class moveWASD : MonoBehaviour {
    void SphereCast()
     {
 
-       // Releasing the mouse button drops every drag and clears action.
-       if(Input.GetMouseButtonUp(0))
+       // Without the mouse button held, every drag is dropped and action cleared.
+       if(!Input.GetMouseButton(0))
         {
             dragCorta = false;
             dragLunga = false;
@@ -190,11 +198,9 @@ public class moveWASD : MonoBehaviour {
             action = false;
         }
 
-       // The ray starts half the local Z scale ahead in world Z, not along the facing, so when the
-       // player turns the start point stays on the world Z axis.
+       // The ray starts half the local Z scale ahead along the facing.
        Vector3 startRay = 
-           new Vector3(transform.position.x, transform.position.y, 
-                                transform.position.z + transform.localScale.z / 2);
+           transform.position + transform.forward * (transform.localScale.z / 2);
 
        Debug.DrawRay(startRay, transform.forward, Color.red, 2);
 

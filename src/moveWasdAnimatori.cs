@@ -24,6 +24,10 @@ public class moveWasdAnimatori : MonoBehaviour {
 
     private RaycastHit hitInfo;
 
+    // W and S as held at the last physics step; a release is found against these, since a
+    // key-up event lasts one frame, which may have no physics step.
+    private bool heldW, heldS;
+
 
     // Use this for initialization
     private void Start () {
@@ -48,12 +52,12 @@ public class moveWasdAnimatori : MonoBehaviour {
             else
                 anim.SetBool("IsPushing", false);
             
-            rigidBody.velocity = transform.forward * speed;
+            rigidBody.velocity = transform.forward * speed + new Vector3(0, rigidBody.velocity.y, 0);
         }
 
         // Only releasing W clears the push state here, unlike S, which also clears when action is
         // false.
-        if (Input.GetKeyUp(KeyCode.W))
+        if (heldW && !Input.GetKey(KeyCode.W))
         {
             anim.SetBool("IsPushing", false);
             action = false;
@@ -63,7 +67,7 @@ public class moveWasdAnimatori : MonoBehaviour {
         if (Input.GetKey(KeyCode.S))
         {
 
-            rigidBody.velocity = -transform.forward * speed;
+            rigidBody.velocity = -transform.forward * speed + new Vector3(0, rigidBody.velocity.y, 0);
 
             if (action)
             {
@@ -75,7 +79,7 @@ public class moveWasdAnimatori : MonoBehaviour {
             
         }
 
-        if (Input.GetKeyUp(KeyCode.S) || !action)
+        if ((heldS && !Input.GetKey(KeyCode.S)) || !action)
         {
             anim.SetBool("IsGrabing", false);
             action = false;
@@ -97,7 +101,8 @@ public class moveWasdAnimatori : MonoBehaviour {
     // Update is called once per frame
     void FixedUpdate () {
 
-        // Input is read in FixedUpdate, so key-up and mouse-up events can be missed.
+        // Input is read in FixedUpdate, so releases are found from what is held, not from key-up
+        // and mouse-up events, which a frame without a physics step would hide.
         float x = Input.GetAxis("Horizontal");
         float z = Input.GetAxis("Vertical");
 		
@@ -114,6 +119,9 @@ public class moveWasdAnimatori : MonoBehaviour {
         animator.SetFloat(ParamNameH, x * modVal * HSpeed);
 
         SphereCast();
+
+        heldW = Input.GetKey(KeyCode.W);
+        heldS = Input.GetKey(KeyCode.S);
     }
 
     void CheckDistDrag()
@@ -152,7 +160,7 @@ public class moveWasdAnimatori : MonoBehaviour {
    void SphereCast()
     {
 
-       if(Input.GetMouseButtonUp(0))
+       if(!Input.GetMouseButton(0))
         {
             dragCorta = false;
             dragLunga = false;
@@ -161,8 +169,7 @@ public class moveWasdAnimatori : MonoBehaviour {
         }
 
        Vector3 startRay = 
-           new Vector3(transform.position.x, transform.position.y, 
-                                transform.position.z + transform.localScale.z / 2);
+           transform.position + transform.forward * (transform.localScale.z / 2);
 
        Debug.DrawRay(startRay, transform.forward, Color.red, 2);
 

@@ -221,6 +221,13 @@ public class GameTests
         Assert.InRange(Yaw(hand) - handYaw, 8f, 11f);
         Assert.True(player.transform.forward.x * (n == 1 ? 1 : -1) < 0);
         Assert.True(anim.GetBool("isPull"));
+        Assert.False(anim.GetBool("isPush"));
+        // Pushing again inside the hand ends the pull, and letting go ends both.
+        Program.Run(5, towardCentre, "Push" + n);
+        Assert.False(anim.GetBool("isPull"));
+        Assert.True(player.transform.forward.x * (n == 1 ? 1 : -1) > 0);
+        Program.Run(2, towardCentre);
+        Assert.False(anim.GetBool("isPush") || anim.GetBool("isPull"));
 
         Program.Run(100, towardCentre);
         Assert.False(anim.GetBool("isPush") || anim.GetBool("isPull"));
@@ -272,6 +279,20 @@ public class GameTests
         Assert.True(red.GetComponent<PickUp>().CanPickUp);
     }
 
+    static void FaceCortaFromTheNorth(Transform keyboard)
+    {
+        keyboard.position = new Vector3(0, 2.5f, 4.6f);
+        keyboard.rotation = Quaternion.Euler(0, 180, 0);
+    }
+
+    // Moving with a key keeps the fall that gravity gives.
+    static void FallsWhileMoving(Transform keyboard, string key)
+    {
+        keyboard.GetComponent<Rigidbody>().useGravity = true;
+        Program.Run(10, key);
+        Assert.True(keyboard.GetComponent<Rigidbody>().velocity.y < -1);
+    }
+
     [Fact]
     public void KeyboardPlayerMovesTurnsAndGrabsCorta()
     {
@@ -282,6 +303,10 @@ public class GameTests
         Program.Run(20, "S", "Mouse0");
         Assert.True(Yaw(Scenes.Corta.transform) > cortaYaw + 5);
         Assert.True(keyboard.position.z < -4.5f);
+        // Letting go of S stops the grab, though the mouse button is still held.
+        cortaYaw = Yaw(Scenes.Corta.transform);
+        Program.Run(3, "Mouse0");
+        Assert.Equal(cortaYaw, Yaw(Scenes.Corta.transform));
         Program.Run(10, "D");
         Assert.Equal(30f, Yaw(keyboard), 2);
         Program.Run(1, "W");
@@ -291,6 +316,12 @@ public class GameTests
         Program.Run(1, "Vertical=1", "Horizontal=0.5", "LeftShift");
         Assert.Equal(2f, anim.GetFloat("Vertical"));
         Assert.Equal(1f, anim.GetFloat("Horizontal"));
+        // Facing corta from the north, the ray starts ahead of the player, not behind it.
+        FaceCortaFromTheNorth(keyboard);
+        cortaYaw = Yaw(Scenes.Corta.transform);
+        Program.Run(5, "S", "Mouse0");
+        Assert.True(Yaw(Scenes.Corta.transform) > cortaYaw + 2);
+        FallsWhileMoving(keyboard, "S");
     }
 
     [Fact]
@@ -303,13 +334,17 @@ public class GameTests
         Assert.True(anim.GetBool("IsPushing"));
         Program.Run(1, "S");
         Assert.False(anim.GetBool("IsPushing"));
-        Assert.Equal((-keyboard.forward * 2).ToString(), keyboard.GetComponent<Rigidbody>().velocity.ToString());
+        Assert.Equal(-keyboard.forward * 2, keyboard.GetComponent<Rigidbody>().velocity);
         Program.Run(10, "D");
         Assert.Equal(10f, Yaw(keyboard), 2);
         Program.Run(10, "A");
         Assert.Equal(0f, Yaw(keyboard), 2);
         Program.Run(1, "Vertical=-1", "LeftShift");
         Assert.Equal(-2f, anim.GetFloat("Vertical"));
+        FaceCortaFromTheNorth(keyboard);
+        Program.Run(3, "W", "Mouse0");
+        Assert.True(anim.GetBool("IsPushing"));
+        FallsWhileMoving(keyboard, "W");
     }
 
     [Fact]
