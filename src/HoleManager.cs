@@ -115,18 +115,11 @@ public class HoleManager : MonoBehaviour {
     }
     void CalculateShot(GameObject hole)
     {
-        float holeDistance = (Vector3.zero - hole.transform.position).magnitude;
         // The gear aims toward the origin, with Range used as the upward part.
         Vector3 direction = Vector3.zero - hole.transform.position;
 
         // The gear must be child 1 of the hole.
         GearBehaviour gear = hole.transform.GetChild(1).gameObject.GetComponent<GearBehaviour>();
-
-        float x = hole.transform.position.x;
-        float z = hole.transform.position.z;
-
-        float height = Random.Range(5.0f,20.0f);
-
 
         gear.SetForceDirection(new Vector3(direction.x,Range,direction.z));
         // The force is between Range-2 and Range.

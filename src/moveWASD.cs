@@ -136,12 +136,6 @@ public class moveWASD : MonoBehaviour {
     void moveClock()
     {
 
-        float myX = transform.position.x;
-        float pivotX = corta.position.x;
-
-        float myZ = transform.position.z;
-        float pivotZ = corta.position.z;
-
         if (dragCorta)
         {
             if(isPushing)
