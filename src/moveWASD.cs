@@ -125,7 +125,7 @@ public class moveWASD : MonoBehaviour {
         animator.SetFloat(ParamNameH, x * modVal * HSpeed);
 
         Debug.Log("x: " + transform.forward.x + ", y: " + transform.forward.y + ", z: " + transform.forward.z);
-        SphereCast();
+        CastRay();
 
         moveClock();
 
@@ -180,7 +180,7 @@ public class moveWASD : MonoBehaviour {
             action = false;
     }
  
-   void SphereCast()
+   void CastRay()
     {
 
        // Without the mouse button held, every drag is dropped and action cleared.

@@ -118,7 +118,7 @@ public class moveWasdAnimatori : MonoBehaviour {
         animator.SetFloat(ParamNameV, z * modVal * VSpeed);
         animator.SetFloat(ParamNameH, x * modVal * HSpeed);
 
-        SphereCast();
+        CastRay();
 
         heldW = Input.GetKey(KeyCode.W);
         heldS = Input.GetKey(KeyCode.S);
@@ -157,7 +157,7 @@ public class moveWasdAnimatori : MonoBehaviour {
         
     }
  
-   void SphereCast()
+   void CastRay()
     {
 
        if(!Input.GetMouseButton(0))
